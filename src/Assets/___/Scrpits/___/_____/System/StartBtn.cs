@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections;
+
+public class StartBtn : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+	}
+
+    IEnumerator StartGame(){
+        yield return new WaitForSeconds(1);
+        Application.LoadLevel("1st");
+    }
+}
