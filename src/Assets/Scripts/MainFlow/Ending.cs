@@ -21,7 +21,7 @@ public class Ending : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Singleton<SoundManager>.Instance.PlayBGM ("エンディング", true);
+		AudioController.PlayMusic ("エンディング");
 		
 		StartCoroutine (GoAlpha255 (FontSprite [0], 1.0f, () => {
 			StartCoroutine (GoAlpha0 (FontSprite [0], 3.0f, () => {
@@ -44,7 +44,7 @@ public class Ending : MonoBehaviour
 				if (Physics.Raycast (ray, out hit, Mathf.Infinity)) {//Rayを発射しどっかの当たり判定にビームが衝突したら〜
 					if (hit.transform.name == "BtnTap") {//レイが入ったオブジェクトの名前がBtnTap・・・
 
-						Singleton<SoundManager>.Instance.PlaySE ("決定ボタン");
+						AudioController.Play ("決定ボタン");
 						BtnTapAction ();
 					}
 

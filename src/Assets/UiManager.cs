@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//各ステージのマネージャーが持つUIマネージャー
+public class UiManager : MonoBehaviour
+{
+}
