@@ -3,7 +3,7 @@ using Xunit;
 
 public class St2Tests
 {
-	static StageScene Load()
+	internal static StageScene Load(System.Action<StageScene> more = null)
 	{
 		return StageScene.Load<ManagerSt2>("st2", (s, m) =>
 		{
@@ -17,6 +17,7 @@ public class St2Tests
 			m.TikaShelfDoor_sprt.collider.enabled = false;
 			m.memo_obj = s.Obj("memo_up");
 			m.memo_obj.collider.enabled = false;
+			if (more != null) more(s);
 		});
 	}
 
