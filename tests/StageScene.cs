@@ -24,11 +24,14 @@ public class StageScene
 			s.Obj("Ad").AddComponent<AdManager>();
 			s.Manager = s.Obj("Manager");
 			s.BM = s.Obj("BtnManager").AddComponent<BtnManager>();
+			s.BM.UpScreenNameString = "";	// as the scene serializes it (Unity keeps no null strings): no zoom opens while it is null
 			s.IM = s.Obj("ItemManager").AddComponent<ItemManager>();
 			s.IM.BM = s.BM;
 			s.CM = s.Obj("CharacterManager").AddComponent<CharacterManager>();
 			s.CM.CharaSprite = new[] { s.Sprite("Shirayuki"), s.Sprite("Prince"), s.Sprite("ShirayukiMirror") };
+			foreach (var c in s.CM.CharaSprite) c.renderer.enabled = false;
 			s.CM.SerifuWindow = s.Obj("SerifuWindow");
+			s.CM.SerifuWindow.SetActive(false);
 			s.CM.CharaNameLabel = s.Obj("CharaName").AddComponent<UILabel>();
 			s.Serifu = s.CM.SerifuLabel = s.Obj("Serifu").AddComponent<UILabel>();
 			s.CM.CollectionPopUp = s.Obj("CollectionPopUp");
