@@ -24,7 +24,6 @@ public class StageScene
 			s.Obj("Ad").AddComponent<AdManager>();
 			s.Manager = s.Obj("Manager");
 			s.BM = s.Obj("BtnManager").AddComponent<BtnManager>();
-			s.BM.UpScreenNameString = "";	// as the scene serializes it (Unity keeps no null strings): no zoom opens while it is null
 			s.IM = s.Obj("ItemManager").AddComponent<ItemManager>();
 			s.IM.BM = s.BM;
 			s.CM = s.Obj("CharacterManager").AddComponent<CharacterManager>();
