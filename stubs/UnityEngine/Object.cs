@@ -143,14 +143,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
-		Vector3 euler;
-
-		// as Unity gives them back: each angle in 0..360
-		public Vector3 eulerAngles
-		{
-			get { return euler; }
-			set { euler = new Vector3((value.x % 360 + 360) % 360, (value.y % 360 + 360) % 360, (value.z % 360 + 360) % 360); }
-		}
+		public Vector3 eulerAngles;
 
 		public Transform parent
 		{

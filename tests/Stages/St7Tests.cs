@@ -28,7 +28,7 @@ public class St7Tests
 
 	static string SpriteOf(string name) { return GameObject.Find(name).GetComponent<tk2dSprite>().GetCurrentSpriteDef().name; }
 
-	static float Lid() { return GameObject.Find("st7_futa").transform.eulerAngles.z; }
+	static float Lid() { return (GameObject.Find("st7_futa").transform.eulerAngles.z + 360) % 360; }
 
 	[Fact]
 	public void TheTawasiCleansThePotAndTheBarrelButtonsOpenTheLid()
