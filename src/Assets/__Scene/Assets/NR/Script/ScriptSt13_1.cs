@@ -362,7 +362,7 @@ public class ManagerSt13 : MonoBehaviour
         if (PurasuDriverUseFlg || PurasuDriverUpFlg)
         {
             PurasuUpObj[Num - 1].SetActive(false);
-            PurasuUpObj[Num - 1].SetActive(false);
+            PurasuSSObj[Num - 1].SetActive(false);
 
             PurasuFlg[Num - 1] = true;
 
