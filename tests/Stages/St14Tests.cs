@@ -11,7 +11,6 @@ public class St14Tests
 		return StageScene.Load<ManagerSt14>("st14", (s, m) =>
 		{
 			m.BM = s.BM; m.IM = s.IM; m.CM = s.CM; m.ClearObj = s.ClearObj; m.Serifu = s.Serifu;
-			s.BM.UpScreenNameString = "";
 			m.PuzzleBaseSSObj = s.Zoom("PuzzleSS");
 			m.PuzzleSprite = new tk2dSprite[16];
 			for (int i = 0; i < 16; i++) m.PuzzleSprite[i] = s.Sprite("Puzzle" + (i + 1), "", m.PuzzleBaseSSObj.transform);

@@ -8,7 +8,6 @@ public class St15Tests
 		return StageScene.Load<ManagerSt15>("st15", (s, m) =>
 		{
 			m.BM = s.BM; m.IM = s.IM; m.CM = s.CM; m.ClearObj = s.ClearObj; m.Serifu = s.Serifu;
-			s.BM.UpScreenNameString = "";
 			m.BookBtnSprite = new[] { s.Sprite("book_btn_left"), s.Sprite("book_btn_right") };
 			m.TenkeySSObj = s.Zoom("TenkeySS");
 			m.BtnObj = new GameObject[4];

@@ -8,7 +8,6 @@ public class St16Tests
 		return StageScene.Load<ManagerSt16>("st16", (s, m) =>
 		{
 			m.BM = s.BM; m.IM = s.IM; m.CM = s.CM; m.ClearObj = s.ClearObj; m.Serifu = s.Serifu;
-			s.BM.UpScreenNameString = "";
 			m.BookBtnSprite = new[] { s.Sprite("book_btn_left"), s.Sprite("book_btn_right") };
 			s.Item(1, "st16_key");
 			m.KeySSObj = s.Zoom("KeySS");

@@ -8,7 +8,6 @@ public class St17Tests
 		return StageScene.Load<ManagerSt17>("st17", (s, m) =>
 		{
 			m.BM = s.BM; m.IM = s.IM; m.CM = s.CM; m.ClearObj = s.ClearObj; m.Serifu = s.Serifu;
-			s.BM.UpScreenNameString = "";
 			m.BookBtnSprite = new[] { s.Sprite("book_btn_left"), s.Sprite("book_btn_right") };
 			m.Item1Obj = s.Item(1, "st17_houtyou").gameObject;
 			var board = s.Zoom("ManaitaSS").transform;

@@ -8,7 +8,6 @@ public class St18Tests
 		return StageScene.Load<ManagerSt18>("st18", (s, m) =>
 		{
 			m.BM = s.BM; m.IM = s.IM; m.CM = s.CM; m.ClearObj = s.ClearObj; m.Serifu = s.Serifu;
-			s.BM.UpScreenNameString = "";
 			m.BookBtnSprite = new[] { s.Sprite("book_btn_left"), s.Sprite("book_btn_right") };
 			s.Item(1, "kitchen_1_bwol");
 			s.Item(2, "st18_board_water").collider.enabled = false;

@@ -8,7 +8,6 @@ public class St19Tests
 		return StageScene.Load<ManagerSt19>("st19", (s, m) =>
 		{
 			m.BM = s.BM; m.IM = s.IM; m.CM = s.CM; m.ClearObj = s.ClearObj; m.Serifu = s.Serifu;
-			s.BM.UpScreenNameString = "";
 			m.BookBtnSprite = new[] { s.Sprite("book_btn_left"), s.Sprite("book_btn_right") };
 			s.Zoom("MemoSS");
 			m.TenkeySSObj = s.Zoom("TenkeySS");
