@@ -28,7 +28,9 @@ public class StageScene
 			s.IM.BM = s.BM;
 			s.CM = s.Obj("CharacterManager").AddComponent<CharacterManager>();
 			s.CM.CharaSprite = new[] { s.Sprite("Shirayuki"), s.Sprite("Prince"), s.Sprite("ShirayukiMirror") };
+			foreach (var c in s.CM.CharaSprite) c.renderer.enabled = false;
 			s.CM.SerifuWindow = s.Obj("SerifuWindow");
+			s.CM.SerifuWindow.SetActive(false);
 			s.CM.CharaNameLabel = s.Obj("CharaName").AddComponent<UILabel>();
 			s.Serifu = s.CM.SerifuLabel = s.Obj("Serifu").AddComponent<UILabel>();
 			s.CM.CollectionPopUp = s.Obj("CollectionPopUp");

@@ -69,6 +69,9 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
+			// as the scene's serialized data gives them: public strings are empty, never null
+			foreach (var f in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+				if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, "");
 			components.Add(c);
 			Engine.AwakeAll(this);
 			return c;
