@@ -75,12 +75,19 @@ public class StageScene
 
 	public tk2dSprite Item(int n, string sprite, Transform parent = null) { return Sprite("Item" + n, sprite, parent); }
 
+	// an NGUI button: a tap that hits it sends the message to its target, as the scene wires it
+	public static bool Press(GameObject button, Component target, string message)
+	{
+		bool hit = Engine.Tap(button);
+		if (hit) target.SendMessage(message);
+		return hit;
+	}
+
 	// a tap on the named object; the stage's NGUI buttons send their message as the scene wires them
 	public bool Tap(string name)
 	{
-		bool hit = Engine.Tap(name);
-		if (hit && name == "UpscreenCloseBtn") Manager.SendMessage("BackBtnAction");
-		if (hit && name == "BtnTap") Manager.SendMessage("SerifuChange");
+		bool hit = name == "UpscreenCloseBtn" ? Press(GameObject.Find(name), Manager.transform, "BackBtnAction")
+			: name == "BtnTap" ? Press(GameObject.Find(name), Manager.transform, "SerifuChange") : Engine.Tap(name);
 		Engine.Seconds(1);
 		return hit;
 	}

@@ -4,12 +4,7 @@ using Xunit;
 public class BadEndTests
 {
 	// the scene's NGUI tap button sends SerifuChange to BadEnd when it is hit
-	static bool Tap(BadEnd end)
-	{
-		bool hit = Engine.Tap(end.TapBtnSprite.gameObject);
-		if (hit) end.SendMessage("SerifuChange");
-		return hit;
-	}
+	static bool Tap(BadEnd end) { return StageScene.Press(end.TapBtnSprite.gameObject, end, "SerifuChange"); }
 
 	[Fact]
 	public void NineTapsEndWithTheSecondRoundAdded()

@@ -4,12 +4,7 @@ using Xunit;
 public class HappyEndTests
 {
 	// the scene's NGUI tap button sends SerifuChange to HappyEnd when it is hit
-	static bool Tap(HappyEnd end)
-	{
-		bool hit = Engine.Tap(end.TapBtnSprite.gameObject);
-		if (hit) end.SendMessage("SerifuChange");
-		return hit;
-	}
+	static bool Tap(HappyEnd end) { return StageScene.Press(end.TapBtnSprite.gameObject, end, "SerifuChange"); }
 
 	[Fact]
 	public void SixTapsEndWithTheWeddingAndTheButton()

@@ -4,12 +4,7 @@ using Xunit;
 public class OpeningTests
 {
 	// the scene's NGUI tap button sends SerifuChange to Opening when it is hit
-	static bool Tap(Opening op)
-	{
-		bool hit = Engine.Tap(op.TapBtnSprite.gameObject);
-		if (hit) op.SendMessage("SerifuChange");
-		return hit;
-	}
+	static bool Tap(Opening op) { return StageScene.Press(op.TapBtnSprite.gameObject, op, "SerifuChange"); }
 
 	[Fact]
 	public void FiveTapsTellTheStoryAndLoadTheFirstStage()

@@ -4,12 +4,7 @@ using Xunit;
 public class TrueEndTests
 {
 	// the scene's NGUI tap button sends SerifuChange to TrueEnd when it is hit
-	static bool Tap(TrueEnd end)
-	{
-		bool hit = Engine.Tap(end.TapBtnSprite.gameObject);
-		if (hit) end.SendMessage("SerifuChange");
-		return hit;
-	}
+	static bool Tap(TrueEnd end) { return StageScene.Press(end.TapBtnSprite.gameObject, end, "SerifuChange"); }
 
 	[Fact]
 	public void SixTapsEndWithTheCollectionHints()
