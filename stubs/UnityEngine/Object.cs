@@ -45,7 +45,6 @@ namespace UnityEngine
 			Engine.Register(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeInHierarchy
 		{
