@@ -127,4 +127,17 @@ public class StageTests
 		Assert.False(StageScene.Shown("Shirayuki"));
 		Assert.False(s.CM.SerifuWindow.activeInHierarchy);
 	}
+
+	[Fact]
+	public void AClearedStageIsMarkedInStageSelectAndOpensTheNext()
+	{
+		var s = St2Tests.Load();
+		Engine.SceneBuilder = level => StageSelectTests.Build();
+		s.ClearObj.SendMessage("OnMouseDown");
+		Engine.Frames(2);
+		Assert.Equal(1, PlayerPrefs.GetInt("StageNo2"));
+		Assert.NotNull(GameObject.Find("Clear2"));
+		Assert.True(Engine.Tap("Stage3"));
+		Assert.Equal("st3", Application.loadedLevelName);
+	}
 }
