@@ -2,15 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ResultTests : IClassFixture<GameServer>
+public class ResultTests
 {
-	readonly GameServer server;
-
-	public ResultTests(GameServer server)
-	{
-		this.server = server;
-		server.UseAsProxy();
-	}
+	readonly GameServer server = Server.Fresh();
 
 	[Fact]
 	public void EffectsFadeTheClearIsLoggedAndTwoTapsShowTheReviewPopUp()

@@ -6,21 +6,14 @@ using UnityEngine;
 using Xunit;
 
 // The Title scene as host/TitleScene.cs joins it, its settings and logs served by the server stand-in
-public class TitleTests : IClassFixture<GameServer>
+public class TitleTests
 {
-	readonly GameServer server;
-
-	public TitleTests(GameServer server)
-	{
-		this.server = server;
-		server.UseAsProxy();
-	}
+	readonly GameServer server = Server.Fresh();
 
 	TitleManager Load(string actadrate = "0", Action prefs = null)
 	{
 		Engine.Reset();
 		InstallCheckPlugin.Installed.Clear();
-		lock (server.Requests) server.Requests.Clear();
 		server.Settings = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "settings.xml"))
 			.Replace("<actadrate>0<", "<actadrate>" + actadrate + "<");
 		if (prefs != null) prefs();
