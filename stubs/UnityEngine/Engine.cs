@@ -41,7 +41,7 @@ namespace UnityEngine
 			ResetHooks?.Invoke();
 		}
 
-		// add-ons in this library that keep state per process (audio, tweens, ad views)
+		// add-ons in this library that keep state per process (audio, tweens)
 		internal static event Action ResetHooks;
 
 		// Builds a scene as Unity loads one: every object and field first, then Awake on the active ones.
