@@ -58,6 +58,8 @@ public class ItemManager : MonoBehaviour
 	{
 		ItemObj[ItemNum-1].SetActive(false);
 
+		BM.SendMessage("ItemGetCheck");
+
 		for(int i = 0;i<UseItemSprite.Length;i++)
 		{
 			if(!UseItemSprite[i].renderer.enabled)
@@ -68,8 +70,6 @@ public class ItemManager : MonoBehaviour
 				break;
 			}
 		}
-
-		BM.SendMessage("ItemGetCheck");
 	}
 
 	//使ったアイテムを枠から外す

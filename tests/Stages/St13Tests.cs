@@ -110,7 +110,6 @@ public class St13Tests
 		s.Tap("Purasu1Up"); s.Tap("Purasu2Up");
 		Assert.False(StageScene.Shown("Purasu1Up") || StageScene.Shown("Purasu1SS") || StageScene.Shown("Purasu2SS"));
 		Assert.False(StageScene.Shown("Kotei1SS") || StageScene.Shown("Kotei2Up"));
-		Taps(s, "UseItem3", 2); // unselect the driver, else picking the book leaves its box dead (ItemGetCheck)
 		s.Tap("Item5");
 		Assert.Equal("st1_book", Boxes()[0]);
 		Assert.Null(GameObject.Find("KoteiBookSS"));

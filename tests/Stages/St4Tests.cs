@@ -49,10 +49,6 @@ public class St4Tests
 		s.Tap("TikaLeftLamp2");
 		Assert.True(StageScene.Shown("TikaLampLightL2"));
 		Assert.Equal(0f, GameObject.Find("Bg8Black").GetComponent<tk2dSprite>().color.a);
-		// a box selected while an item is picked locks the new box (BtnManager.ItemGetCheck): put the matches away first
-		s.Select("st4_matti");
-		s.Tap("UpscreenCloseBtn");
-		s.Select("st4_matti");
 		Assert.True(s.Tap("Item2"));
 		s.Select("st4_wood_stick");
 		s.Tap("memo_up");
