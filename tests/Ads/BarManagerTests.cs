@@ -13,7 +13,7 @@ public class BarManagerTests
 		Engine.LoadScene("st2", () =>
 		{
 			PlayerPrefs.SetInt("adEnable", mode);
-			PlayerPrefs.SetFloat("toolPos", 10);
+			PlayerPrefs.SetInt("toolpos", 10);
 			new GameObject("NendAdBanner").AddComponent<tk2dSprite>();
 			bar = new GameObject("BarManager").AddComponent<BarManager>();
 			bar.BottomBar = new GameObject("BottomBar");
@@ -23,8 +23,7 @@ public class BarManagerTests
 			bar.AdWebViewIcon = icon.gameObject;
 			bar.AdViewTop = top.gameObject;
 			bar.AdViewBottom = bottom.gameObject;
-			// AdAreaGet's receiver is not among the scripts: Unity logs an error
-			bar.Toolarea = new GameObject("Toolarea");
+			bar.Toolarea = new GameObject("Toolarea").AddComponent<Toolarea>().gameObject;
 		});
 		Engine.Frame();
 		return bar;
@@ -41,7 +40,8 @@ public class BarManagerTests
 	{
 		var bar = Load(mode);
 		Assert.Equal(new[] { atTop, atBottom, mode > 0 }, Views());
-		// above the bottom banner (its top at 50, then toolPos) or at the screen's bottom edge
+		// the tool area on the bottom banner's top (50); the bar above it (then toolpos) or at the screen's bottom edge
+		Assert.Equal(50, bar.Toolarea.transform.position.y);
 		Assert.Equal(atBottom ? -508 : -568, bar.BottomBar.transform.position.y);
 		Assert.Equal(atTop ? 568 : 0, top.transform.position.y);
 		Assert.Equal(atBottom ? -568 : 0, bottom.transform.position.y);

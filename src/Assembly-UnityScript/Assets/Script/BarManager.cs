@@ -19,7 +19,7 @@ public class BarManager : MonoBehaviour
 
 	void  Start (){
 		//システム初期設定
-		tool_margin = PlayerPrefs.GetFloat("toolPos",0);//ツールバー位置補正
+		tool_margin = PlayerPrefs.GetInt("toolpos",0);//ツールバー位置補正
 		AdGo();
 	}
 
