@@ -154,6 +154,7 @@ public class AdManagerTests
 		AndroidJavaObject.Fields["widthPixels"] = w;
 		AndroidJavaObject.Fields["heightPixels"] = h;
 		AndroidJavaObject.Fields["xdpi"] = AndroidJavaObject.Fields["ydpi"] = (float)dpi;
+		PlayerPrefs.SetString("BannerMode1", "nend");
 		Engine.LoadScene("Title", () => new GameObject("Ad").AddComponent<AdManager>().DebugMode = true);
 		Assert.Equal(ratio, PlayerPrefs.GetFloat("DpiRatio"));
 		Assert.Equal(webRatio, PlayerPrefs.GetFloat("WebDpiRatio"));
@@ -161,5 +162,6 @@ public class AdManagerTests
 		Engine.Frame();
 		Assert.Contains("Dpi == " + dpi, GUI.Labels);
 		Assert.Contains("Device == " + device, GUI.Labels);
+		Assert.Contains("bannermode == nend", GUI.Labels);
 	}
 }

@@ -926,7 +926,7 @@ public class AdManager : MonoBehaviour
 			float x = (Screen.width /2) - (w/2);
 			GUI.Label(new Rect (x, y, w, h), "adEnable == " + PlayerPrefs.GetString ("adEnable"), guiStyle);
 			y += py;
-			GUI.Label(new Rect (x, y, w, h), "bannermode == " + PlayerPrefs.GetString ("BannerMode"), guiStyle);
+			GUI.Label(new Rect (x, y, w, h), "bannermode == " + PlayerPrefs.GetString ("BannerMode1"), guiStyle);
 		
 			y += py;
 			GUI.Label(new Rect (x, y, w, h), "bigbannermode == " + PlayerPrefs.GetString ("BigBannerMode"), guiStyle);
