@@ -109,6 +109,7 @@ public class StageTests
 		Assert.Equal("item_box_on", Box(2));
 		s.Select("st2_key");
 		s.Tap("st2_key_hole");
+		Assert.Equal(1000, GameObject.Find("st2_key_hole").transform.position.x);
 		Assert.False(StageScene.Shown("UseItem1"));
 		Assert.Equal("item_box_off", Box(1));
 		Assert.True(StageScene.Shown("UseItem2"));

@@ -1010,11 +1010,11 @@ public class BtnManager : MonoBehaviour
 			{
 				stage_gimmic_obj[i].transform.position = gimmic_pos[i];
 				
-				UpScreenNameString = string.Empty;
-				
 				break;
 			}
 		}
+
+		UpScreenNameString = string.Empty;
 	}
 
 	public void ItemGetUpBack(string BackBtnName)
@@ -1045,11 +1045,11 @@ public class BtnManager : MonoBehaviour
 			{
 				stage_gimmic_obj[i].transform.position = gimmic_pos[i];
 				
-				UpScreenNameString = string.Empty;
-				
 				break;
 			}
 		}
+
+		UpScreenNameString = string.Empty;
 	}
 
 	public void ItemUpScreen(string UpScreenName)
