@@ -138,13 +138,12 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void TheLogoLosesDestroyMyselfAfterAFifthOfASecond()
+	public void TheLogoIsDestroyedAfterAFifthOfASecond()
 	{
 		Load();
-		var logo = GameObject.Find("TitleLogo");
 		Engine.Seconds(0.1f);
-		Assert.NotNull(logo.GetComponent<DestroyMyself>());
+		Assert.NotNull(GameObject.Find("TitleLogo"));
 		Engine.Seconds(0.15f);
-		Assert.Null(logo.GetComponent<DestroyMyself>());
+		Assert.Null(GameObject.Find("TitleLogo"));
 	}
 }

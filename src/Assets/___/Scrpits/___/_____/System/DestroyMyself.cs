@@ -7,7 +7,7 @@ public class DestroyMyself : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		Destroy(this , 0.2f);
+		Destroy(gameObject , 0.2f);
 		
 	}
 	
