@@ -23,9 +23,9 @@ public class St12Tests
 			m.BgWhite_Sprt.color = new Color(1, 1, 1, 0);
 			var tenkey = s.Zoom("St12_Tenkey");
 			m.TenkeySS_obj = tenkey;
-			m.Btn_obj = new[] { "tenkey_btn1", "tenkey_btn2", "tenkey_btn3" }.Select(n => s.Obj(n, tenkey.transform)).ToArray();
+			m.Btn_obj = new[] { "tenkey_btn1", "tenkey_btn2", "tenkey_btn3", "tenkey_btn4" }.Select(n => s.Obj(n, tenkey.transform)).ToArray();
 			s.Obj("tenkey_ok", tenkey.transform);
-			m.Num_Sprt = new[] { 1, 2, 3 }.Select(i => s.Sprite("Num" + i, "t_0", tenkey.transform)).ToArray();
+			m.Num_Sprt = new[] { 1, 2, 3, 4 }.Select(i => s.Sprite("Num" + i, "t_0", tenkey.transform)).ToArray();
 			m.TargetSS_obj = s.Zoom("St12_Box");
 			m.TargetSS_obj.collider.enabled = false;
 			s.Item(1, "st12_ono", m.TargetSS_obj.transform);
@@ -93,6 +93,8 @@ public class St12Tests
 		s.Tap("UpscreenCloseBtn");
 		s.Tap("St12_Tenkey");
 		Taps(s, "tenkey_btn1", 5);
+		s.Tap("tenkey_btn4");
+		Assert.Equal("t_1", GameObject.Find("Num4").GetComponent<tk2dSprite>().GetCurrentSpriteDef().name);
 		s.Tap("tenkey_ok");
 		Assert.Equal("違うみたいだわ・・・", s.Serifu.text);
 		s.Tap("UpscreenCloseBtn");

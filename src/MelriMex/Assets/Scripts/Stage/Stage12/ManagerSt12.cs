@@ -25,7 +25,7 @@ public class ManagerSt12 : MonoBehaviour
     public tk2dSprite[] Page_sprt;
     public tk2dSprite BookBtnLeft_sprt, BookBtnRight_sprt;
     public GameObject[] Btn_obj;
-    int[] BtnNum = new int[3]; 
+    int[] BtnNum = new int[4]; 
     public tk2dSprite[] Num_Sprt;
     public tk2dSprite Ok_sprt;
     public bool open_kamado;
