@@ -11,7 +11,7 @@ public class AdManagerTests
 		PlayerPrefs.SetString("adEnable", "adon");
 		foreach (var k in new[] { "BannerMode1", "BannerMode2", "BigBannerMode", "IconadMode" }) PlayerPrefs.SetString(k, mode);
 		foreach (var n in new[] { "NendAdBanner", "NendAdBanner2", "AdNendBigBanner" }) new GameObject(n).AddComponent<NendAdBanner>();
-		new GameObject("AdNendIcon").AddComponent<NendAdIcon>();
+		foreach (var n in new[] { "AdNendIcon", "AdNendIcon2" }) new GameObject(n).AddComponent<NendAdIcon>();
 		foreach (var n in new[] { "imobileAdBanner", "imobileAdBigBanner" }) new GameObject(n).AddComponent<ImobileSdkAdPlugin>();
 		new GameObject("AdImobileIcon").AddComponent<AdImobileIcon>();
 		foreach (var n in new[] { "AdWebViewBanner", "AdWebViewBanner2", "AdWebViewBigBanner" }) new GameObject(n).AddComponent<AdWebViewBanner>();
@@ -51,6 +51,22 @@ public class AdManagerTests
 		s.Tap("btn_close");
 		Assert.False(Visible(big));
 		Assert.True(Visible(banner) && Visible(banner2) && Visible(icon) && Visible("AdNendIcon"));
+		var am = GameObject.Find("Ad").GetComponent<AdManager>();
+		am.AdHideIcon2();
+		Assert.False(Visible("AdNendIcon2"));
+		am.AdShowIcon2();
+		Assert.True(Visible("AdNendIcon2"));
+	}
+
+	[Fact]
+	public void AnIMobileSecondBannerLeavesTheNendFirstBanner()
+	{
+		Engine.Reset();
+		Engine.LoadScene("st2", () => { new GameObject("Ad").AddComponent<AdManager>(); AdViews("nend"); PlayerPrefs.SetString("BannerMode2", "imobile"); });
+		Engine.Frame();
+		Assert.NotNull(GameObject.Find("NendAdBanner"));
+		Assert.Null(GameObject.Find("NendAdBanner2"));
+		Assert.True(Visible("imobileAdBanner"));
 	}
 
 	[Fact]
@@ -65,6 +81,8 @@ public class AdManagerTests
 			Assert.Equal(tag == "imobicon", GameObject.Find("AdImobileIcon").GetComponent<AdImobileIcon>().iconBase == "IconBase");
 			Assert.Equal(tag == "webicon", GameObject.Find("AdWebViewIcon").GetComponent<AdWebViewIcon>().baseName == "IconBase");
 			tags.Add(tag);
+			GameObject.Find("Ad").GetComponent<AdManager>().AdHideIcon();
+			Assert.False(Visible("AdNendIcon") || Visible("AdImobileIcon") || Visible("AdWebViewIcon"));
 		}
 		Assert.Equal(new[] { "Adicon2", "imobicon", "webicon" }, tags.OrderBy(t => t));
 	}

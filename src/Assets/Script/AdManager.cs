@@ -209,6 +209,12 @@ public class AdManager : MonoBehaviour
 				nendadicon = GameObject.Find ("AdNendIcon").GetComponent<NendAdIcon>();
 			}
 			
+			//Nendアイコン取得2
+			if(GameObject.Find ("AdNendIcon2"))
+			{
+				nendadicon2 = GameObject.Find ("AdNendIcon2").GetComponent<NendAdIcon>();
+			}
+			
 			//*******広告表示判定ここから***********
 			Debug.Log("AdManager__IconAdMode"+PlayerPrefs.GetString("IconadMode"));
 			
@@ -243,11 +249,13 @@ public class AdManager : MonoBehaviour
 				switch (rand)
 				{
 				case 0:
+					IconadMode = "nend";
 					TargetIconBase.tag = "Adicon2";
 					Debug.Log("AdManager__NendIconOn");
 					break;
 					
 				case 1:
+					IconadMode = "imobile";
 					TargetIconBase.tag = "imobicon";
 					adimobileicon = GameObject.Find("AdImobileIcon").GetComponent<AdImobileIcon>();
 					adimobileicon.ImobileIconOn(TargetIconBaseName);
@@ -256,6 +264,7 @@ public class AdManager : MonoBehaviour
 					break;
 					
 				case 2:
+					IconadMode = "webview";
 					TargetIconBase.tag = "webicon";
 					adwebviewicon = GameObject.Find("AdWebViewIcon").GetComponent<AdWebViewIcon>();
 					adwebviewicon.WebIconDisp(TargetIconBaseName);
@@ -353,7 +362,7 @@ public class AdManager : MonoBehaviour
 		case "imobile":
 			//Imobileバナー表示
 			Debug.Log("AdManager__imobile_Banner_ON");
-			Destroy(GameObject.Find("NendAdBanner"));
+			Destroy(GameObject.Find("NendAdBanner2"));
 			imobileadbanner = GameObject.Find ("imobileAdBanner").GetComponent<ImobileSdkAdPlugin>();
 			//IDかぶってワーニングされるので
 			imobileadbanner.ImobileBannerCreate();
