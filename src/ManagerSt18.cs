@@ -58,8 +58,7 @@ public class ManagerSt18 : MonoBehaviour
             {
                 if (FireOffFlg)
                 {
-                    float Fu = Input.acceleration.y;
-                    if (Fu > 0.2f)
+                    if (Input.acceleration.y > 0.2f)
                     {
                         MemoOkFlg = true;
                         MyException.Disable(DogObj);

@@ -40,7 +40,7 @@ public class StageSelect : MonoBehaviour {
 			
 			if (Input.GetTouch(0).phase == TouchPhase.Began) { 
 				
-				Ray ray = Camera.main.ScreenPointToRay((Vector3)Input.GetTouch(0).position); 
+				Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position); 
 				RaycastHit hit; 
 				
 				if (Physics.Raycast(ray , out hit, Mathf.Infinity)){ 
@@ -52,7 +52,7 @@ public class StageSelect : MonoBehaviour {
 							AudioController.Play("ボタン系");
 									
 							TagetStageNum = int.Parse(hit.transform.name.Substring(5));
-							Application.LoadLevel(("st"+TagetStageNum));
+							Application.LoadLevel("st"+TagetStageNum);
 							
 						}
 					}

@@ -283,7 +283,7 @@ public class BtnManager : MonoBehaviour
 					if(hit.transform.name == "DoorLeftClose"){KitchenDoorAction(1);}
 					if(hit.transform.name == "DoorLeftOpen"){KitchenDoorAction(2);}
 
-					//樹光の部屋　戸棚
+					//地下の部屋　戸棚
 					if(hit.transform.name == "TikaShelfDoor"){TikaShelfDoorAction();}
 
 					//まくら
@@ -364,7 +364,7 @@ public class BtnManager : MonoBehaviour
 		}
 	}
 
-	//切香の部屋、戸棚扉開閉アクション
+	//地下の部屋、戸棚扉開閉アクション
 	void TikaShelfDoorAction()
 	{
 		if(!TikaShelfDoorFlg)
@@ -594,7 +594,7 @@ public class BtnManager : MonoBehaviour
 
 	public void DownMove()
 	{
-		//下に（戸塚割の部屋を抜けた）
+		//下に（書庫を抜けた）
 		AudioController.Play("移動音");
 
 		if(!ScaleUp)
@@ -621,7 +621,7 @@ public class BtnManager : MonoBehaviour
 
 	public void UpMove()
 	{
-		//上に（戸塚割の部屋へ）
+		//上に（書庫へ）
 		AudioController.Play("移動音");
 
 		if(!ScaleUp)

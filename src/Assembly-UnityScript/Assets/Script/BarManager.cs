@@ -26,8 +26,7 @@ public class BarManager : MonoBehaviour
 	void AdGo(){
 		//広告表出位置設定
 		NendAdBanner = GameObject.Find("NendAdBanner");
-		var spr = NendAdBanner.GetComponent<tk2dSprite>();
-		BottomPos_y = spr.renderer.bounds.max.y;
+		BottomPos_y = NendAdBanner.GetComponent<tk2dSprite>().renderer.bounds.max.y;
 		if(Application.loadedLevelName != "StageSelect"){ Toolarea.SendMessage("AdAreaGet",BottomPos_y); }
 		Debug.Log("adEnable" + PlayerPrefs.GetInt("adEnable"));
 		switch(PlayerPrefs.GetInt("adEnable")){
@@ -37,7 +36,7 @@ public class BarManager : MonoBehaviour
 			break;
 		case 1:
 			AdViewTop_pos_z = AdViewTop.transform.position.z;
-			AdViewTop_pos = Camera.main.ScreenToWorldPoint((Vector2)new Vector2(Screen.width*.5f,Screen.height));
+			AdViewTop_pos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width*.5f,Screen.height));
 			AdViewTop.transform.position = new Vector3(AdViewTop_pos.x, AdViewTop_pos.y, AdViewTop_pos_z);
 			BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*.5f,0,0));
 			BottomBar.transform.position = new Vector3(BottomPos.x,BottomPos.y,BottomBar.transform.position.z);
@@ -56,7 +55,7 @@ public class BarManager : MonoBehaviour
 			BottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*.5f,BottomPos_y,0));
 			BottomBar.transform.position = new Vector3(BottomPos.x,BottomPos.y + tool_margin,BottomBar.transform.position.z);
 			AdViewTop_pos_z = AdViewTop.transform.position.z;
-			AdViewTop_pos = Camera.main.ScreenToWorldPoint((Vector2)new Vector2(Screen.width*.5f,Screen.height));
+			AdViewTop_pos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width*.5f,Screen.height));
 			AdViewTop.transform.position = new Vector3(AdViewTop_pos.x, AdViewTop_pos.y, AdViewTop_pos_z);
 			AdViewBottomPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*.5f,0,0));
 			AdViewBottom.transform.position = new Vector3(AdViewBottomPos.x,AdViewBottomPos.y,AdViewBottom.transform.position.z);

@@ -27,8 +27,7 @@ public class TitleManager : MonoBehaviour
 			StartCoroutine(boot());
 			if(PlayerPrefs.HasKey("MyScore") == false){ PlayerPrefs.SetInt("MyScore",0); }
 			if(PlayerPrefs.HasKey("myHash") == false){
-				var myhashint = Random.Range(111111111,999999999);
-				PlayerPrefs.SetInt("myHash",myhashint);
+				PlayerPrefs.SetInt("myHash",Random.Range(111111111,999999999));
 			}
 			if(PlayerPrefs.HasKey("os") == false){ PlayerPrefs.SetInt("os",1); }
 			if(PlayerPrefs.HasKey("myHash") == true){
@@ -60,7 +59,7 @@ public class TitleManager : MonoBehaviour
 		//ramdom判定
 		if(Random.Range(0,10) < PlayerPrefs.GetInt("actadRate")){
 			InstallCheck();
-			if(ableDisplay() == false){
+			if(alreadyInstalled() == false){
 				yield return new WaitForSeconds(2);
 				AdWindowBg.transform.position = new Vector3(12.0f,0,-300);
 				AdView.SendMessage("AdViewDisp");
@@ -77,7 +76,7 @@ public class TitleManager : MonoBehaviour
 		ic = (InstallCheckPlugin)this.gameObject.AddComponent("InstallCheckPlugin");
 	}
 
-	public bool ableDisplay(){
+	public bool alreadyInstalled(){
 		Debug.Log("ActAd: =========================================" + PlayerPrefs.GetString("actadPackage","-"));
 		if(ic.isInstalled(PlayerPrefs.GetString("actadPackage")) == true){
 			Debug.Log("ActAd: already installed : package=" + PlayerPrefs.GetString("actadPackage"));
