@@ -12,7 +12,7 @@ public static class TitleScene
 		{ "CollectionClose", new[] { "TitleManager", "CollectionOff" } },
 	};
 
-	static T Sprite<T>(string name, Transform parent = null) where T : Component, new()
+	static T NewObject<T>(string name, Transform parent = null) where T : Component, new()
 	{
 		var go = new GameObject(name);
 		go.transform.parent = parent;
@@ -22,10 +22,10 @@ public static class TitleScene
 	public static void Build()
 	{
 		var collection = new GameObject("Collection");
-		var title = Sprite<TitleManager>("TitleManager");
-		title.LoadXml = Sprite<LoadXml>("LoadXml").gameObject;
+		var title = NewObject<TitleManager>("TitleManager");
+		title.LoadXml = NewObject<LoadXml>("LoadXml").gameObject;
 		title.AdWindowBg = new GameObject("AdWindowBg");
-		var adView = Sprite<AdView>("AdView");
+		var adView = NewObject<AdView>("AdView");
 		adView.AdWindowBg = title.AdWindowBg;
 		adView.collider.enabled = false;
 		title.AdView = adView.gameObject;
@@ -33,25 +33,25 @@ public static class TitleScene
 		title.QuestionSprite = new tk2dSprite[6];
 		title.StNum = new GameObject[6];
 		title.KobitoSprite = new tk2dSprite[7];
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < title.KobitoSprite.Length; i++)
 		{
-			title.KobitoSprite[i] = Sprite<tk2dSprite>("Kobito" + (i + 1), collection.transform);
+			title.KobitoSprite[i] = NewObject<tk2dSprite>("Kobito" + (i + 1), collection.transform);
 			title.KobitoSprite[i].color = new Color(0, 0, 0, 1);
-			if (i == 6) break;
-			title.QuestionSprite[i] = Sprite<tk2dSprite>("Question" + (i + 1), collection.transform);
-			title.StNum[i] = Sprite<tk2dSprite>("StNum" + (i + 1), collection.transform).gameObject;
+			if (i == title.QuestionSprite.Length) break;
+			title.QuestionSprite[i] = NewObject<tk2dSprite>("Question" + (i + 1), collection.transform);
+			title.StNum[i] = NewObject<tk2dSprite>("StNum" + (i + 1), collection.transform).gameObject;
 			title.StNum[i].SetActive(false);
 		}
-		Sprite<tk2dSprite>("CollectionClose", collection.transform);
-		title.CollectionBtnSprite = Sprite<tk2dSprite>("CollectionBtn");
+		NewObject<tk2dSprite>("CollectionClose", collection.transform);
+		title.CollectionBtnSprite = NewObject<tk2dSprite>("CollectionBtn");
 		collection.SetActive(false);
 
-		var effect = Sprite<TitleEfect>("TitleEfect");
-		effect.ManSprite = new[] { Sprite<tk2dSprite>("Man1"), Sprite<tk2dSprite>("Man2"), Sprite<tk2dSprite>("Man3") };
+		var effect = NewObject<TitleEfect>("TitleEfect");
+		effect.ManSprite = new[] { NewObject<tk2dSprite>("Man1"), NewObject<tk2dSprite>("Man2"), NewObject<tk2dSprite>("Man3") };
 		effect.EffectFlg = new bool[3];
-		Sprite<DestroyMyself>("TitleLogo").TE = effect;
-		Sprite<StartBtn>("StartBtn");
-		Sprite<AdManager>("Ad");
+		NewObject<DestroyMyself>("TitleLogo").TE = effect;
+		NewObject<StartBtn>("StartBtn");
+		NewObject<AdManager>("Ad");
 	}
 
 	// a tap as the player's finger gives it: the touch, then the button's message if it was hit
