@@ -1,4 +1,4 @@
-// Jobs 14-17: what BtnManager, ItemManager and CharacterManager do in every stage, played in st2's scene.
+// What BtnManager, ItemManager and CharacterManager do in every stage, played in st2's scene.
 using UnityEngine;
 using Xunit;
 
@@ -6,7 +6,7 @@ public class StageTests
 {
 	static StageScene Room()
 	{
-		var s = St2Tests.Load(m => m.Item(2, "st4_matti"));
+		var s = St2Tests.Load(sc => sc.Item(2, "st4_matti"));
 		s.Tap("UpscreenCloseBtn");
 		foreach (var n in new[] { "HallDoor", "SyokoTika", "TikaKaidan" }) s.Obj(n);
 		return s;
@@ -46,7 +46,7 @@ public class StageTests
 	[Fact]
 	public void ZoomAndMenu()
 	{
-		var s = St2Tests.Load(m => m.Zoom("BedRoomBook").transform.position = new Vector3(300, 200, 5));
+		var s = St2Tests.Load(sc => sc.Zoom("BedRoomBook").transform.position = new Vector3(300, 200, 5));
 		s.Tap("UpscreenCloseBtn");
 		var book = GameObject.Find("BedRoomBook");
 		s.Tap("BedRoomBook");
@@ -66,7 +66,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void DoorsPillowShelfAndBook()
+	public void KitchenDoorsPillowBarrelLidAndBook()
 	{
 		var s = Room();
 		s.Tap("DoorLeftClose");

@@ -144,21 +144,21 @@ public class AdManagerTests
 	[InlineData("Title", null, null)]
 	public void BackFromAPauseTheAdOfOnPauseAdOpens(string level, string mode, string ad)
 	{
-		var am = Scene(level, "OnPauseAd", mode);
-		am.SendMessage("OnApplicationPause", true);
+		var adObj = Scene(level, "OnPauseAd", mode);
+		adObj.SendMessage("OnApplicationPause", true);
 		Assert.Empty(Opened());
-		am.SendMessage("OnApplicationPause", false);
+		adObj.SendMessage("OnApplicationPause", false);
 		Assert.Equal(ad == null ? new string[0] : new[] { ad }, Opened());
 	}
 
 	[Fact]
 	public void WithAdsOffTheAdButtonsAreHiddenAndNoAdFollowsAPause()
 	{
-		var am = Scene("st2", "adEnable", "adoff");
+		var adObj = Scene("st2", "adEnable", "adoff");
 		Assert.Null(GameObject.Find("AdEscapeIcon"));
 		Assert.Null(GameObject.Find("AdIconFrame"));
 		Assert.False(Engine.Tap("MoreApp"));
-		am.SendMessage("OnApplicationPause", false);
+		adObj.SendMessage("OnApplicationPause", false);
 		Assert.Empty(Opened());
 	}
 

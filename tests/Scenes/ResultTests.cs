@@ -31,18 +31,18 @@ public class ResultTests
 			rm.BtnObj.SetActive(false);
 		});
 		// each effect twinkles: its alpha swings over 6 s
-		var min = Enumerable.Repeat(1f, 20).ToArray();
-		var max = new float[20];
+		var min = Enumerable.Repeat(1f, rm.Efect.Length).ToArray();
+		var max = new float[rm.Efect.Length];
 		for (int f = 0; f < 30 * 6; f++)
 		{
 			Engine.Frame();
-			for (int i = 0; i < 20; i++)
+			for (int i = 0; i < rm.Efect.Length; i++)
 			{
 				min[i] = System.Math.Min(min[i], rm.Efect[i].color.a);
 				max[i] = System.Math.Max(max[i], rm.Efect[i].color.a);
 			}
 		}
-		Assert.All(Enumerable.Range(0, 20), i => Assert.True(max[i] - min[i] > 0.5f));
+		Assert.All(Enumerable.Range(0, rm.Efect.Length), i => Assert.True(max[i] - min[i] > 0.5f));
 		Assert.Equal("シンデレラBGM（短）", AudioController.music);
 
 		var log = server.Requests.Single(r => r.Url.EndsWith("/clear_update.php"));

@@ -74,9 +74,9 @@ public class St13Tests
 		s.Tap("UpscreenCloseBtn");
 	}
 
-	static string Sprite(string name) { return GameObject.Find(name).GetComponent<tk2dSprite>().GetCurrentSpriteDef().name; }
+	static string SpriteOf(string name) { return GameObject.Find(name).GetComponent<tk2dSprite>().GetCurrentSpriteDef().name; }
 
-	static string[] Boxes() { return new[] { 1, 2, 3 }.Select(i => StageScene.Shown("UseItem" + i) ? Sprite("UseItem" + i) : "").ToArray(); }
+	static string[] Boxes() { return new[] { 1, 2, 3 }.Select(i => StageScene.Shown("UseItem" + i) ? SpriteOf("UseItem" + i) : "").ToArray(); }
 
 	[Fact]
 	public void TheScrewdriverFreesTheBookThatOpensTheStairs()
@@ -101,7 +101,7 @@ public class St13Tests
 		Assert.Equal(new[] { "st13_driver_base", "st13_driver", "" }, Boxes());
 		s.Select("st13_driver"); s.Select("st13_driver");
 		s.Tap("DriverUp");
-		Assert.Equal("st13_driver_pirasu_up", Sprite("DriverUp"));
+		Assert.Equal("st13_driver_pirasu_up", SpriteOf("DriverUp"));
 		s.Select("st13_driver_base");
 		s.Tap("DriverUp");
 		Assert.Equal(new[] { "", "", "st13_driver_purasu" }, Boxes());
@@ -120,7 +120,7 @@ public class St13Tests
 		Assert.True(StageScene.Shown("SyokoBookSS"));
 		Assert.Equal(150, GameObject.Find("BookShelf").transform.localPosition.x);
 		s.Tap("SyokoTikaDoor");
-		Assert.Equal("syoko_tika_door_open", Sprite("SyokoTikaDoor"));
+		Assert.Equal("syoko_tika_door_open", SpriteOf("SyokoTikaDoor"));
 		s.Tap("SyokoTika");
 		Assert.True(StageScene.Cleared(13));
 	}
